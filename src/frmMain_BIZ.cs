@@ -114,7 +114,7 @@ namespace OCSSML {
                 return clsOLEDB.DbExcute(sQry, arl);
 
             } catch (Exception ex) {
-                MessageBox.Show("fnGetOCSInfo :" + ex.Message);
+                MessageBox.Show("fnGetOCSColumnInfo :" + ex.Message);
                 return new DataTable();
             } finally {
             }
@@ -346,7 +346,7 @@ namespace OCSSML {
 
                 return new DataTable();
             } catch (Exception ex) {
-                MessageBox.Show("fnSelectSetResult :" + ex.Message);
+                MessageBox.Show("fnSelectResultSet :" + ex.Message);
                 return new DataTable();
             } finally {
             }
