@@ -1,16 +1,17 @@
 using System;
-using System.Configuration;
+using System.Collections;
 using System.Data;
 using System.Data.Odbc;
 using System.IO;
 using System.Linq;
+using CommonDA;
 using Xunit;
 
 // Every test class shares the one stand-in database.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace OCSSML.Tests {
-    // Puts rows into the database by the program's DSN, with parameterized SQL.
+    // Puts rows into the database through the program's clsOLEDB, with parameterized SQL.
     static class Db {
         public static void Clear(params string[] tables) {
             foreach (string table in tables) {
@@ -24,18 +25,11 @@ namespace OCSSML.Tests {
         }
 
         public static DataTable Query(string sQry, params object[] values) {
-            DataTable dt = new DataTable();
-            using (OdbcConnection conn = Open())
-            using (OdbcDataAdapter da = new OdbcDataAdapter(Command(conn, sQry, values))) {
-                da.Fill(dt);
-            }
-            return dt;
+            return clsOLEDB.DbExcute(sQry, Params(values));
         }
 
         public static void Exec(string sQry, params object[] values) {
-            using (OdbcConnection conn = Open()) {
-                Command(conn, sQry, values).ExecuteNonQuery();
-            }
+            clsOLEDB.ExecuteNonQuery(sQry, Params(values));
         }
 
         // The new text of the log file since `before` characters.
@@ -45,18 +39,8 @@ namespace OCSSML.Tests {
             }
         }
 
-        static OdbcConnection Open() {
-            OdbcConnection conn = new OdbcConnection(ConfigurationManager.ConnectionStrings["OCSSML"].ConnectionString);
-            conn.Open();
-            return conn;
-        }
-
-        static OdbcCommand Command(OdbcConnection conn, string sQry, object[] values) {
-            OdbcCommand cmd = new OdbcCommand(sQry, conn);
-            foreach (object value in values) {
-                cmd.Parameters.Add(new OdbcParameter { Value = value ?? DBNull.Value });
-            }
-            return cmd;
+        static ArrayList Params(object[] values) {
+            return new ArrayList(values.Select(v => new OdbcParameter { Value = v ?? DBNull.Value }).ToList());
         }
     }
 }
