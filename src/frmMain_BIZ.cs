@@ -363,7 +363,7 @@ namespace OCSSML {
         /// <return value=sReturnValue> 접수정보</return>
         // ***************************************************************
         public static DataTable fnSelectResultAT(string rsJSDT, string rsJSNO, string rsGSCD) {
-            string sQry = ""; ArrayList arl = new ArrayList(); DataTable dt = new DataTable(); param = null;
+            string sQry = ""; ArrayList arl = new ArrayList(); param = null;
             try {
 
                 // SQL 조립
