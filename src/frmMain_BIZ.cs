@@ -604,7 +604,7 @@ namespace OCSSML {
             // The method returns -1 unless ExecuteNonQuery completes. A caller can therefore tell
             // an exception (-1) apart from a run that matched no rows (0).
             string sQry = ""; int nReturnValue = -1;
-            String normalType = ""; // 성공, 실패
+            string sResult = ""; // 성공, 실패
             try {
                 ArrayList arl = new ArrayList();
 
@@ -666,9 +666,9 @@ namespace OCSSML {
                 nReturnValue = clsOLEDB.ExecuteNonQuery(sQry, arl);
 
                 if( nReturnValue > 0 ) {
-                    normalType = "성공";
+                    sResult = "성공";
                 } else {
-                    normalType = "실패";
+                    sResult = "실패";
                 }
 
                 return nReturnValue;
@@ -676,10 +676,10 @@ namespace OCSSML {
                 MessageBox.Show("fnUpdateGC15MP :" + ex.Message); return -1;
             } finally {
                 // This runs on every path, including exceptions, so each attempt is logged at
-                // Error level with its key. On an exception normalType is still empty, so the
+                // Error level with its key. On an exception sResult is still empty, so the
                 // logged line carries no outcome word.
                 logger.Error("SLDBLIB.GC15MP 업데이트 ");
-                logger.Error(rsJSDT + "," + rsJSNO + "," + rsGSCD + "," + rsATCD +" " +  normalType);
+                logger.Error(rsJSDT + "," + rsJSNO + "," + rsGSCD + "," + rsATCD +" " +  sResult);
             }
         }
     }
